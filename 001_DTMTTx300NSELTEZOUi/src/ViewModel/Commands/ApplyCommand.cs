@@ -1,0 +1,205 @@
+namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
+{
+    using System;
+    using System.Windows.Input;
+    using System.Windows.Threading;
+    using uFdiDtm.DeviceUI.Model;
+    using uDTM.Common;
+
+    /// <summary>
+    /// The apply command
+    /// </summary>
+    internal class ApplyCommand : ICommand, IDisposable
+    {
+        /// <summary>
+        /// The edit context manager
+        /// </summary>
+        private EditContextManager editContextManager;
+
+        /// <summary>
+        /// The dispatcher
+        /// </summary>
+        private Dispatcher dispatcher;
+
+        /// <summary>
+        /// The active edit context
+        /// </summary>
+        private EditContext _activeEditContext;
+
+        private readonly ILogger _Log = null;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ApplyCommand" /> class.
+        /// </summary>
+        /// <param name="dispatcher">The dispatcher.</param>
+        /// <param name="editContextManager">The edit context manager.</param>
+        public ApplyCommand(Dispatcher dispatcher, EditContextManager editContextManager, ILogger _Log)
+        {
+            this.editContextManager = editContextManager;
+            // The constructor dereferences the manager without a null check, so a null manager
+            // fails here.
+            this.editContextManager.ActiveEditContextChanged += this.ActiveEditContextChanged;
+            this.dispatcher = dispatcher;
+            this._Log = _Log;
+        }
+
+        /// <summary>
+        /// Occurs when changes occur that affect whether the command should execute.
+        /// </summary>
+        public event EventHandler CanExecuteChanged;
+
+        /// <summary>
+        /// Active edit context changed.
+        /// </summary>
+        /// <param name="oldContext">The old context.</param>
+        /// <param name="newContext">The new context.</param>
+        private void ActiveEditContextChanged(EditContext oldContext, EditContext newContext)
+        {
+            // The logger is used without a null check, so a null logger makes every handler and
+            // Execute throw.
+            this._Log.Info("ApplyCommand (+) ActiveEditContextChanged");
+
+            if (oldContext != null)
+            {
+                oldContext.Changed -= this.EditContextChanged;
+            }
+
+            if (newContext != null)
+            {
+                newContext.Changed += this.EditContextChanged;
+            }
+
+            // The active context is stored before the command state is refreshed, so CanExecute
+            // reads the new context.
+            this._activeEditContext = newContext;
+            this.RaiseCanExecuteChanged();
+            this._Log.Info("ApplyCommand (+) CanExecute");
+        }
+
+        /// <summary>
+        /// Defines the method that determines whether the command can execute in its current state.
+        /// </summary>
+        /// <param name="parameter">Data used by the command.  If the command does not require data to be passed, this object can be set to null.</param>
+        /// <returns>
+        /// true if command can be executed; otherwise, false.
+        /// </returns>
+        public bool CanExecute(object parameter)
+        {
+            // Apply is enabled only when an active context exists and it has pending changes.
+            return this._activeEditContext != null && this._activeEditContext.HasChanges;
+        }
+
+        /// <summary>
+        /// Edit context changed.
+        /// </summary>
+        private void EditContextChanged()
+        {
+            this.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>
+        /// Raises the can execute changed event on the dispatcher thread.
+        /// </summary>
+        private void RaiseCanExecuteChanged()
+        {
+            // The event is checked twice. The outer check avoids a dispatcher round trip when
+            // nobody listens, and the inner one covers handlers removed before the invoked action
+            // runs.
+            if (this.CanExecuteChanged != null)
+            {
+                // Invoke blocks the calling thread until the UI thread has raised the event.
+                this.dispatcher.Invoke(new Action(() =>
+                {
+                    if (this.CanExecuteChanged != null)
+                    {
+                        this.CanExecuteChanged(this, new EventArgs());
+                    }
+                }));
+            }
+        }
+
+        /// <summary>
+        /// Defines the method to be called when the command is invoked.
+        /// </summary>
+        /// <param name="parameter">Data used by the command.  If the command does not require data to be passed, this object can be set to null.</param>
+        public void Execute(object parameter)
+        {
+            this._Log.Info("ApplyCommand (+) Execute");
+            if (this._activeEditContext == null)
+            {
+                this._Log.Error("ApplyCommand::Execute:not able to load editContext manager.EditContextManager is null");
+                return;
+            }
+
+            // The progress view is shown before the commit starts and is hidden again in both the
+            // callback and the catch below, so it does not stay visible after a failure.
+            this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = true;
+            try
+            {
+                // BeginCommit returns before the commit finishes. The callback reads
+                // _activeEditContext when it runs, so if the active context changed in between, it
+                // ends and updates the new context.
+                this._activeEditContext.BeginCommit(
+                    asyncResult =>
+                    {
+                        try
+                        {
+                            this._activeEditContext.EndCommit(asyncResult);
+                        }
+                        catch (Exception ex)
+                        {
+                            _Log.Exception("ApplyCommand::Execute:not able to load editContext manager.EditContextManager is null {ex.Message}", ex);
+                        }
+                        finally
+                        {
+                            // The finally block hides the progress view even when EndCommit
+                            // throws.
+                            this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+                        }
+                    },
+                    null);
+            }
+            catch (Exception ex)
+            {
+                // This catch covers only a failure to start the commit; errors during the commit
+                // are logged inside the callback.
+                this._Log.Error(string.Format("ApplyCommand::Execute:EditContext's BeginCommit is failed \n {0}", ex.ToString()));
+                this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+            }
+
+            this._Log.Info("ApplyCommand (-)  Execute");
+        }
+
+        /// <summary>
+        /// Performs application-defined tasks associated with freeing, releasing, or resetting unmanaged resources.
+        /// </summary>
+        public void Dispose()
+        {
+            this.Dispose(true);
+        }
+
+        /// <summary>
+        /// Releases unmanaged and - optionally - managed resources.
+        /// </summary>
+        /// <param name="isDisposable">True to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
+        private void Dispose(bool isDisposable)
+        {
+            if (isDisposable)
+            {
+                if (this.editContextManager != null)
+                {
+                    this.editContextManager.ActiveEditContextChanged -= this.ActiveEditContextChanged;
+                    this.editContextManager = null;
+                }
+
+                // The commit or change handler is removed from the active context so that context
+                // no longer holds a reference to this command.
+                if (this._activeEditContext != null)
+                {
+                    this._activeEditContext.Changed -= this.EditContextChanged;
+                    this._activeEditContext = null;
+                }
+            }
+        }
+    }
+}
