@@ -1,6 +1,7 @@
 // Stand-in for the UIP framework's uFdiUIP assemblies, which an FDI UIP is built on. Only the
 // members that the UIPs and the other stand-ins use. A UIP ships its strings as the embedded
-// string table <name>.Resources.Strings of its own assembly, which the resource provider reads.
+// string table <name>.Resources.Strings of its own assembly, which the resource provider reads
+// ignoring the case of the keys, since such a table cannot hold two keys that differ in case.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -253,7 +254,7 @@ namespace uFdiUIP.Service
         public static IDeviceModel CreateDeviceModel(uint lcid, string name, AssemblyPackageInformation packageInformation, object options, FdiFrameUiServices frameUiServices, IDeviceCommunication communication)
         {
             Assembly assembly = Assembly.LoadFrom(Path.Combine(packageInformation.Folder, packageInformation.Name + ".dll"));
-            var resources = new ResourceManager(name + ".Resources.Strings", assembly);
+            var resources = new ResourceManager(name + ".Resources.Strings", assembly) { IgnoreCase = true };
             return new DeviceModel(new ResourceProvider(resources, CultureInfo.GetCultureInfo((int)lcid)), communication);
         }
 
