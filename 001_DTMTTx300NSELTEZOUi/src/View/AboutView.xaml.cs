@@ -206,7 +206,7 @@ namespace DTMTTx300NSELTEZO.Ui.View
         /// Only these exact culture names match. Any other name, such as de-AT or neutral de, falls
         /// back to the English strings.
         /// </summary>
-        private ResourceManager GetResourceManger(CultureInfo culture)
+        internal static ResourceManager GetResourceManger(CultureInfo culture)
         {
 
             if (culture.Name == "en-US")
