@@ -198,7 +198,7 @@ namespace DTMTTx300NSELTEZO.Ui.View
             {
                 // This catch covers the whole block above, including icon lookup,
                 // InitializeComponent and OnLoadDeviceDetail, not only the theme.
-                _Log.Exception("AboutView::Error in loading Theme File: {ex.Message} ", ex);
+                _Log.Exception($"AboutView::Error in loading Theme File: {ex.Message} ", ex);
             }
         }
 

@@ -148,7 +148,7 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
                         }
                         catch (Exception ex)
                         {
-                            _Log.Exception("ApplyCommand::Execute:not able to load editContext manager.EditContextManager is null {ex.Message}", ex);
+                            _Log.Exception($"ApplyCommand::Execute:not able to load editContext manager.EditContextManager is null {ex.Message}", ex);
                         }
                         finally
                         {
