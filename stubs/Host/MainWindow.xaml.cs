@@ -57,10 +57,10 @@ namespace Host
             };
             this.InitializeComponent();
             this._ViewModel = new DtmUiViewModel(this._Log, this._DtmInfo, Dispatcher.CurrentDispatcher, this._DeviceUiHost);
+            this.txtTag.Text = (string)this._Device.Values[TagPath];
             this._DeviceUiHost.ActiveEditContext = new EditContext(this._DeviceUiHost, this._Device.Values);
             this.DataContext = this._ViewModel;
             this.progress.DataContext = this._DeviceUiHost;
-            this.txtTag.Text = (string)this._Device.Values[TagPath];
             this.Closed += (sender, e) => this._ViewModel.Dispose();
         }
 
