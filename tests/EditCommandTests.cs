@@ -69,6 +69,24 @@ namespace Tests
         }
 
         [Theory]
+        [InlineData("Apply", "TT-2")]
+        [InlineData("Revert", "TT-1")]
+        public void ExecuteEndsTheContextItStartedWhenTheHostLeavesItMeanwhile(string name, string storedTag)
+        {
+            ICommand command = this.NewCommand(name);
+            var context = new EditContext(this._Host, this._Store);
+            context.SetValue(Tag, "TT-2");
+            context.Changed += () => this._Host.ActiveEditContext = null;
+            RaisingCanExecuteChanged(() => this._Host.ActiveEditContext = context);
+
+            command.Execute(null);
+
+            Assert.Equal(storedTag, this._Store[Tag]);
+            Assert.False(context.HasChanges);
+            Assert.False(this._Host.IsShowProgressView);
+        }
+
+        [Theory]
         [InlineData("Apply")]
         [InlineData("Revert")]
         public void CanExecuteOnlyWithChangesInTheActiveContext(string name)

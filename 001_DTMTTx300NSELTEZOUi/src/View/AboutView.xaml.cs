@@ -172,6 +172,16 @@ namespace DTMTTx300NSELTEZO.Ui.View
                     Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("pack://application:,,,/DTMTTx300NSELTEZO.Ui;Component/Theme/StandardTheme.xaml") });
                 }
                 #endregion
+            }
+            catch (Exception ex)
+            {
+                // A theme that fails to load is only logged, so the view is still initialized
+                // below with the resources it already has.
+                _Log.Exception($"AboutView::Error in loading Theme File: {ex.Message} ", ex);
+            }
+
+            try
+            {
                 // DataContext is set before InitializeComponent, and DeviceInfoIcon is assigned
                 // before it too. DeviceInfoIcon and CloseText raise no change notification, so the
                 // bindings only see values that exist when they first read them.
@@ -196,9 +206,8 @@ namespace DTMTTx300NSELTEZO.Ui.View
             }
             catch (Exception ex)
             {
-                // This catch covers the whole block above, including icon lookup,
-                // InitializeComponent and OnLoadDeviceDetail, not only the theme.
-                _Log.Exception($"AboutView::Error in loading Theme File: {ex.Message} ", ex);
+                // This catch covers the icon lookup, InitializeComponent and OnLoadDeviceDetail.
+                _Log.Exception($"AboutView::Error in loading the view: {ex.Message} ", ex);
             }
         }
 

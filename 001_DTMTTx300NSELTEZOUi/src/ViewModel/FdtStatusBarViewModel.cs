@@ -474,8 +474,9 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel
         /// <param name="status">Status</param>
         public void UpdateCommunicationStatus(string status)
         {
-            // A null or empty status is ignored and leaves the current text and icon unchanged.
-            if (string.IsNullOrEmpty(status))
+            // A null or empty status, or a call queued before Dispose, is ignored and leaves the
+            // current text and icon unchanged.
+            if (string.IsNullOrEmpty(status) || this._Dispatcher == null)
             {
                 return;
             }
@@ -562,6 +563,12 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel
         /// <param name="state">The state.</param>
         public void UpdateDtmDatasetState(string state)
         {
+            // A call queued before Dispose finds no dispatcher and is ignored.
+            if (this._Dispatcher == null)
+            {
+                return;
+            }
+
             if (this._Dispatcher.CheckAccess())
             {
                 // The warning icon is shown for every state except all data loaded, including null
@@ -581,9 +588,9 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel
         /// <param name="datasourceState">Datasource state.</param>
         public void UpdateDataSourceState(string datasourceState)
         {
-            // Null or empty is ignored. A value not matched below is shown as raw text with the
-            // previous icon kept.
-            if (string.IsNullOrEmpty(datasourceState))
+            // Null or empty, or a call queued before Dispose, is ignored. A value not matched
+            // below is shown as raw text with the previous icon kept.
+            if (string.IsNullOrEmpty(datasourceState) || this._Dispatcher == null)
             {
                 return;
             }
@@ -628,6 +635,12 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel
         /// <param name="status">The status.</param>
         public void UpdateDeviceStatus(int status)
         {
+            // A call queued before Dispose finds no dispatcher and is ignored.
+            if (this._Dispatcher == null)
+            {
+                return;
+            }
+
             if (this._Dispatcher.CheckAccess())
             {
                 // Codes 0 to 5 map to a health icon and a localized text. Any other value, such as
@@ -763,14 +776,21 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel
         /// <param name="isDisposable">True to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
         private void Dispose(bool isDisposable)
         {
-            // Unsubscribing from the manager stops it from keeping this view model alive. The
-            // handler on the active edit context is not removed here.
+            // Unsubscribing from the manager and the active edit context stops them from keeping
+            // this view model alive. With the active context cleared, a Changed event or a queued
+            // call that still reaches OnEditContextChanged returns before using the dispatcher.
             if (isDisposable)
             {
                 if (this._EditContextManager != null)
                 {
                     this._EditContextManager.ActiveEditContextChanged -= this.ActiveEditContextChanged;
                     this._EditContextManager = null;
+                }
+
+                if (this._ActiveEditContext != null)
+                {
+                    this._ActiveEditContext.Changed -= this.OnEditContextChanged;
+                    this._ActiveEditContext = null;
                 }
 
                 // Image properties are cleared through their setters, so bound views are notified

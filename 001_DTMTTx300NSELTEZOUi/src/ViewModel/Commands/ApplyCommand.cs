@@ -131,20 +131,21 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
                 return;
             }
 
+            EditContext editContext = this._activeEditContext;
             // The progress view is shown before the commit starts and is hidden again in both the
             // callback and the catch below, so it does not stay visible after a failure.
-            this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = true;
+            editContext.DeviceUiHostViewModel.IsShowProgressView = true;
             try
             {
-                // BeginCommit returns before the commit finishes. The callback reads
-                // _activeEditContext when it runs, so if the active context changed in between, it
-                // ends and updates the new context.
-                this._activeEditContext.BeginCommit(
+                // BeginCommit returns before the commit finishes. The callback ends and updates
+                // the context whose commit it started, even if the active context changed or the
+                // command was disposed in between.
+                editContext.BeginCommit(
                     asyncResult =>
                     {
                         try
                         {
-                            this._activeEditContext.EndCommit(asyncResult);
+                            editContext.EndCommit(asyncResult);
                         }
                         catch (Exception ex)
                         {
@@ -154,7 +155,7 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
                         {
                             // The finally block hides the progress view even when EndCommit
                             // throws.
-                            this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+                            editContext.DeviceUiHostViewModel.IsShowProgressView = false;
                         }
                     },
                     null);
@@ -164,7 +165,7 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
                 // This catch covers only a failure to start the commit; errors during the commit
                 // are logged inside the callback.
                 this._Log.Error(string.Format("ApplyCommand::Execute:EditContext's BeginCommit is failed \n {0}", ex.ToString()));
-                this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+                editContext.DeviceUiHostViewModel.IsShowProgressView = false;
             }
 
             this._Log.Info("ApplyCommand (-)  Execute");

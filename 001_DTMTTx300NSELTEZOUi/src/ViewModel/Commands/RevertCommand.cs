@@ -129,20 +129,21 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
                 return;
             }
 
+            EditContext editContext = this._activeEditContext;
             // The progress view is shown before the revert starts and is hidden in both the
             // callback's finally block and the catch below.
-            this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = true;
+            editContext.DeviceUiHostViewModel.IsShowProgressView = true;
             try
             {
-                // BeginRevert returns before the revert finishes. The callback reads
-                // _activeEditContext when it runs, which may no longer be the context that was
-                // reverted.
-                this._activeEditContext.BeginRevert(
+                // BeginRevert returns before the revert finishes. The callback ends and updates
+                // the context whose revert it started, even if the active context changed or the
+                // command was disposed in between.
+                editContext.BeginRevert(
                     asyncResult =>
                         {
                             try
                             {
-                                this._activeEditContext.EndRevert(asyncResult);
+                                editContext.EndRevert(asyncResult);
                             }
                             catch (Exception ex)
                             {
@@ -150,7 +151,7 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
                             }
                             finally
                             {
-                                this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+                                editContext.DeviceUiHostViewModel.IsShowProgressView = false;
                             }
                         },
                     null);
@@ -160,7 +161,7 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
                 // This catch covers only a failure to start the revert; errors during the revert
                 // are logged inside the callback.
                 this._Log.Error(string.Format("RevertCommand::Execute:EditContext's BeginRevert is failed \n {0}", ex.ToString()));
-                this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+                editContext.DeviceUiHostViewModel.IsShowProgressView = false;
             }
 
             this._Log.Info("RevertCommand (-) Execute");
