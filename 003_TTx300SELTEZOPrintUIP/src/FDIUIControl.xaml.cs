@@ -199,14 +199,17 @@ namespace TTx300SELTEZO_PrintUIP
             }
             catch (Exception ex)
             {
-
+                _Log?.Write(LogLevel.Error, $"FDIUIControl::Init: device access check failed: {ex.Message}");
             }
 
-            // Status stays null when CheckDeviceAccess throws, because the exception is swallowed.
-            // A null result or an empty string both count as an unreachable device, and the UI
-            // then closes instead of building the view.
+            // Status stays null when CheckDeviceAccess throws, because the exception is only
+            // logged. A null result or an empty string both count as an unreachable device, and the
+            // UI then closes instead of building the view.
             if (status == null || string.IsNullOrEmpty(status.ToString()))
             {
+                // The device model gives the blocked message in the user's language; the close
+                // below disposes it.
+                _DeviceModel = DeviceFactory.CreateDeviceModel((uint)currentCulture.LCID, "TTx300SELTEZO_PrintUIP", GetPackageAssemblyInfo(), null, new FdiFrameUiServices(frame, _Log), fdiDeviceModel);
                 if ((_DeviceModel != null) && (_DeviceModel.ResourceProvider != null))
                 {
                     string message = _DeviceModel.ResourceProvider.GetString("res_UIPblocked");
@@ -221,8 +224,8 @@ namespace TTx300SELTEZO_PrintUIP
 
                 EndClose(result);
 
-                // Shutdown ends the whole WPF application, not just this control.
-                Application.Current.Shutdown();
+                // The host is asked to close this UIP; the rest of the application goes on.
+                _CloseMeRequestCallback();
             }
             else
             {

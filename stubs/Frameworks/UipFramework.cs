@@ -14,7 +14,8 @@ namespace uFdiUIP.DataTypes.Enumerations
 {
     public enum LogLevel
     {
-        Warning
+        Warning,
+        Error
     }
 }
 
