@@ -15,6 +15,7 @@ using uFdiUIP.Core.Log;
 using uFdiUIP.Core.Util;
 using Fdi;
 using uFdiUIP.DataTypes;
+using uFdiUIP.DataTypes.Enumerations;
 using uFdiUIP.Service;
 
 namespace TTx300SELTEZO_ImportExportUIP
@@ -159,13 +160,13 @@ namespace TTx300SELTEZO_ImportExportUIP
                 identificationRead.Add(read);
                 uid = fdiDeviceModel.CheckDeviceAccess(identificationRead);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                _Log?.Write(LogLevel.Error, $"FDIUIControl::Init: device access check failed: {ex.Message}");
             }
             // A null or empty UID is taken to mean another open instance holds the device, so this
-            // instance refuses to start. Any exception from the read leaves uid null and is
-            // treated the same way.
+            // instance refuses to start. Any exception from the read is logged, leaves uid null and
+            // is treated the same way.
             if (uid == null || string.IsNullOrEmpty(uid.ToString()))
             {
                 frame.FrameUi.ShowMessageBox("Usage of this UIP have been blocked by another opened UIP, Close the other UIP to get access");
@@ -177,9 +178,8 @@ namespace TTx300SELTEZO_ImportExportUIP
                 }, null, null);
                 EndClose(operation);
 
-                // This shuts down the whole WPF application in this process, not only this
-                // control.
-                System.Windows.Application.Current.Shutdown();
+                // The host is asked to close this UIP; the rest of the application goes on.
+                _CloseMeRequestCallback();
 
             }
             else
@@ -303,9 +303,9 @@ namespace TTx300SELTEZO_ImportExportUIP
         /// <param name="e"></param>
         private void OnKeyBoardKeyDown(object sender, KeyEventArgs e)
         {
-            // This runs on PreviewKeyDown, so any C or Ctrl key press is consumed before the grid
-            // sees it. It stops Ctrl+C and also stops typing the letter C in the grid.
-            if (e.Key == Key.C || e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl)
+            // This runs on PreviewKeyDown, so Ctrl+C and any Ctrl key press are consumed before
+            // the grid sees them. The letter C alone can still be typed in the grid.
+            if ((e.Key == Key.C && (Keyboard.Modifiers & ModifierKeys.Control) != 0) || e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl)
             {
                 e.Handled = true;
             }
