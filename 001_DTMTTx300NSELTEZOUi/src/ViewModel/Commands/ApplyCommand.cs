@@ -149,7 +149,7 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
                         }
                         catch (Exception ex)
                         {
-                            _Log.Exception($"ApplyCommand::Execute:not able to load editContext manager.EditContextManager is null {ex.Message}", ex);
+                            _Log.Exception($"ApplyCommand::Execute:EditContext's EndCommit is failed {ex.Message}", ex);
                         }
                         finally
                         {

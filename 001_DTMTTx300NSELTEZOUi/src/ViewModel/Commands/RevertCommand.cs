@@ -147,7 +147,7 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
                             }
                             catch (Exception ex)
                             {
-                                _Log.Exception($"RevertCommand::Execute:not able to load editContext manager.EditContextManager is null {ex.Message}", ex);
+                                _Log.Exception($"RevertCommand::Execute:EditContext's EndRevert is failed {ex.Message}", ex);
                             }
                             finally
                             {
