@@ -21,7 +21,7 @@ namespace Tests
         private static IEnumerable<string> KeysReadBy(string part, [CallerFilePath] string testFile = null)
         {
             string root = Path.GetDirectoryName(Path.GetDirectoryName(testFile));
-            return Directory.GetFiles(Path.Combine(root, part, "src"), "*.cs", SearchOption.AllDirectories)
+            return Directory.GetFiles(Path.Combine(root, part), "*.cs", SearchOption.AllDirectories)
                 .SelectMany(file => Regex.Matches(File.ReadAllText(file), "GetString\\(\"(\\w+)\"\\)").Cast<Match>())
                 .Select(match => match.Groups[1].Value)
                 .Distinct()
@@ -31,7 +31,7 @@ namespace Tests
         [Fact]
         public void AboutTablesHoldEveryKeyInEveryLanguage()
         {
-            IEnumerable<string> keys = KeysReadBy("001_DTMTTx300NSELTEZOUi");
+            IEnumerable<string> keys = KeysReadBy("DTMTTx300NSELTEZO.Ui");
             Assert.Equal(42, keys.Count());
             foreach (string language in new[] { "EN", "RU", "ZH", "FR", "DE", "ES", "IT", "JA" })
             {
@@ -41,14 +41,14 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("002_TTx300SELTEZOImportExportUIP", "TTx300SELTEZO_ImportExportUIP")]
-        [InlineData("003_TTx300SELTEZOPrintUIP", "TTx300SELTEZO_PrintUIP")]
-        public void UipTableHoldsEveryKey(string part, string name)
+        [InlineData("TTx300SELTEZO_ImportExportUIP")]
+        [InlineData("TTx300SELTEZO_PrintUIP")]
+        public void UipTableHoldsEveryKey(string name)
         {
             var packageInformation = new AssemblyPackageInformation(name, "1.0.2.0", null, AppDomain.CurrentDomain.BaseDirectory);
             IDeviceModel deviceModel = DeviceFactory.CreateDeviceModel(1031, name, packageInformation, null, new FdiFrameUiServices(null, null), new FdiDeviceModel(null, null, null));
 
-            IEnumerable<string> keys = KeysReadBy(part);
+            IEnumerable<string> keys = KeysReadBy(name);
             Assert.NotEmpty(keys);
             Assert.Equal(new string[0], keys.Where(key => string.IsNullOrEmpty(deviceModel.ResourceProvider.GetString(key))));
         }
