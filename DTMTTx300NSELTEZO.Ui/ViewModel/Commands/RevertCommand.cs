@@ -12,9 +12,9 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
     internal class RevertCommand : ICommand, IDisposable
     {
         /// <summary>
-        /// The device UI host view model
+        /// The edit context manager
         /// </summary>
-        private EditContextManager deviceUiHostViewModel;
+        private EditContextManager editContextManager;
 
         /// <summary>
         /// The dispatcher
@@ -32,12 +32,12 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
         /// Initializes a new instance of the <see cref="RevertCommand" /> class.
         /// </summary>
         /// <param name="dispatcher">The dispatcher.</param>
-        /// <param name="deviceUiHostViewModel">The device UI host view model.</param>
-        public RevertCommand(Dispatcher dispatcher, EditContextManager deviceUiHostViewModel, ILogger _Log)
+        /// <param name="editContextManager">The edit context manager.</param>
+        public RevertCommand(Dispatcher dispatcher, EditContextManager editContextManager, ILogger _Log)
         {
-            this.deviceUiHostViewModel = deviceUiHostViewModel;
+            this.editContextManager = editContextManager;
             // The manager is dereferenced without a null check, so a null argument fails here.
-            this.deviceUiHostViewModel.ActiveEditContextChanged += this.ActiveEditContextChanged;
+            this.editContextManager.ActiveEditContextChanged += this.ActiveEditContextChanged;
             this.dispatcher = dispatcher;
             this._Log = _Log;
         }
@@ -183,10 +183,10 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel.Commands
         {
             if (isDisposable)
             {
-                if (this.deviceUiHostViewModel != null)
+                if (this.editContextManager != null)
                 {
-                    this.deviceUiHostViewModel.ActiveEditContextChanged -= this.ActiveEditContextChanged;
-                    this.deviceUiHostViewModel = null;
+                    this.editContextManager.ActiveEditContextChanged -= this.ActiveEditContextChanged;
+                    this.editContextManager = null;
                 }
 
                 // The change handler is removed so the last active context no longer references
