@@ -173,7 +173,7 @@ namespace TTx300SELTEZO_ImportExportUIP
                 // The close runs synchronously here: EndClose blocks until communication is
                 // disabled and then disposes this control. The progress callback ignores all
                 // reports.
-                var operation = BeginClose(progressInof =>
+                var operation = BeginClose(progressInfo =>
                 {
                 }, null, null);
                 EndClose(operation);

@@ -220,7 +220,7 @@ namespace TTx300SELTEZO_PrintUIP
                 // The close runs on a thread-pool thread. EndClose blocks until that work
                 // completes and then disposes this control, so communication is disabled before
                 // any resources are released.
-                IAsyncResult result = BeginClose(progressInof => { }, null, null);
+                IAsyncResult result = BeginClose(progressInfo => { }, null, null);
 
                 EndClose(result);
 

@@ -107,7 +107,7 @@ namespace DTMTTx300NSELTEZO.Ui.View
         {
             // LanguageID must convert to a numeric culture id. For example, 1031 maps to de-DE, so
             // the German strings are loaded.
-            _Resources = GetResourceManger(System.Globalization.CultureInfo.GetCultureInfo(Convert.ToInt32(dtmInfo.LanguageID)));
+            _Resources = GetResourceManager(System.Globalization.CultureInfo.GetCultureInfo(Convert.ToInt32(dtmInfo.LanguageID)));
             _CloseText = _Resources.GetString("Res_Close");
             _DtmInfo = dtmInfo;
             _Log = log;
@@ -215,7 +215,7 @@ namespace DTMTTx300NSELTEZO.Ui.View
         /// Only these exact culture names match. Any other name, such as de-AT or neutral de, falls
         /// back to the English strings.
         /// </summary>
-        internal static ResourceManager GetResourceManger(CultureInfo culture)
+        internal static ResourceManager GetResourceManager(CultureInfo culture)
         {
 
             if (culture.Name == "en-US")

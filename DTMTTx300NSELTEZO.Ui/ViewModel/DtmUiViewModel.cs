@@ -42,7 +42,7 @@ namespace DTMTTx300NSELTEZO.Ui.ViewModel
         {
             // The status bar uses the string table that the About view picks for the same
             // LanguageID.
-            ResourceManager resources = AboutView.GetResourceManger(CultureInfo.GetCultureInfo(Convert.ToInt32(dtmInfo.LanguageID)));
+            ResourceManager resources = AboutView.GetResourceManager(CultureInfo.GetCultureInfo(Convert.ToInt32(dtmInfo.LanguageID)));
             this._StatusBar = new FdtStatusBarViewModel(dtmInfo, resources, dispatcher, editContextManager);
             this._ApplyCommand = new ApplyCommand(dispatcher, editContextManager, log);
             this._RevertCommand = new RevertCommand(dispatcher, editContextManager, log);
